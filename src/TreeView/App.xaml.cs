@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace TreeView
+{
+    public partial class App : Application
+    {
+    }
+}
