@@ -103,4 +103,8 @@ public static class Db
 
     /// <summary>A tree code that no other test uses.</summary>
     public static string NewCode() => "t" + Guid.NewGuid().ToString("N")[..12];
+
+    /// <summary>Puts a tree into SF_TreeInfo and answers its STI_ID.</summary>
+    public static string NewTree(string code, string title = "树", string url = "", int isCheckbox = 0) =>
+        Sql($"INSERT INTO SF_TreeInfo(STI_Code,STI_Title,STI_Url,STI_IsCheckbox) VALUES('{code}','{title}','{url}',{isCheckbox}) RETURNING STI_ID");
 }
