@@ -1,0 +1,11 @@
+<%@ Page Language="C#" %>
+
+<!DOCTYPE html>
+<html>
+<head>
+    <meta charset="utf-8" />
+    <title></title>
+</head>
+<body>
+</body>
+</html>
