@@ -76,6 +76,14 @@ namespace TreeView
                 }
             }
         }
+        private void Record_Loaded(object sender, RoutedEventArgs e)
+        {
+            // The deepest levels have no ChildLevel, so their records show no expansion indicator.
+            DataRecord record = (sender as DataRecordPresenter).Record as DataRecord;
+            if ((record.DataItem as Level).ChildLevel == null)
+                record.ExpansionIndicatorVisibility = Visibility.Collapsed;
+        }
+
         private void XamDataGrid_AssigningFieldLayoutToItem(object sender, Infragistics.Windows.DataPresenter.Events.AssigningFieldLayoutToItemEventArgs e)
         {
             if (e.ParentExpandableFieldRecord == null)
