@@ -45,16 +45,8 @@ public class TreeNodeData
             info = GetLayerInfo(1);
             sql = info.Select;
 
-            //取出外部参数,并替换
-            if (Param != null)
-            {
-                NameValueCollection Params = Param;
-                string[] keys = Params.AllKeys;
-                foreach (string key in keys)
-                {
-                    sql = sql.Replace("[" + key + "]", Params[key]);
-                }
-            }
+            //取出外部参数,替换为SQL参数
+            sql = BindParam(sql);
             //获取根节点数据
             json = GetJson(sql.Replace("[UserID]", context.Session["USER_ID"].ToString()), info);
         }
@@ -95,7 +87,7 @@ public class TreeNodeData
 
         if (info.Recursive == "1")
         {
-            sql = AdjustParam(info.Select);
+            sql = BindParam(info.Select);
             sql = BindTreeID(sql);
             sql = sql.Replace("[ReportYear]", context.Session["ReportYear"].ToString());
             string cCurr = GetJson(sql.Replace("[UserID]", context.Session["USER_ID"].ToString()), info, nodeID);
@@ -104,7 +96,7 @@ public class TreeNodeData
             LayerInfo nlayerInfo = GetLayerInfo(nlayer);
             if (nlayerInfo != null)
             {
-                sql = AdjustParam(nlayerInfo.Select);
+                sql = BindParam(nlayerInfo.Select);
                 sql = BindTreeID(sql);
                 sql = sql.Replace("[ReportYear]", context.Session["ReportYear"].ToString());
                 cNext = GetJson(sql.Replace("[UserID]", context.Session["USER_ID"].ToString()), nlayerInfo, nodeID);
@@ -125,7 +117,7 @@ public class TreeNodeData
         }
         else
         {
-            sql = AdjustParam(info.Select);
+            sql = BindParam(info.Select);
             sql = BindTreeID(sql);
             sql = sql.Replace("[ReportYear]", context.Session["ReportYear"].ToString());
             return GetJson(sql.Replace("[UserID]", context.Session["USER_ID"].ToString()), info, nodeID);
@@ -138,6 +130,22 @@ public class TreeNodeData
     private static string BindTreeID(string sql)
     {
         return sql.Replace("'[TreeID]'", "@TreeID").Replace("[TreeID]", "@TreeID");
+    }
+
+    /// <summary>
+    /// 将外部参数[key]替换为参数@TreeParam序号，值在GetJson中传入
+    /// </summary>
+    private string BindParam(string sql)
+    {
+        if (Param != null)
+        {
+            string[] keys = Param.AllKeys;
+            for (int i = 0; i < keys.Length; i++)
+            {
+                sql = sql.Replace("'[" + keys[i] + "]'", "@TreeParam" + i).Replace("[" + keys[i] + "]", "@TreeParam" + i);
+            }
+        }
+        return sql;
     }
 
     private LayerInfo GetLayerInfo(int layer)
@@ -215,6 +223,10 @@ public class TreeNodeData
         {
             data.AddParam("@TreeID", treeID);
         }
+        for (int i = 0; Param != null && i < Param.Count; i++)
+        {
+            data.AddParam("@TreeParam" + i, Param[i]);
+        }
         DataTable dt = data.ExecDataSet(sql).Tables[0];
         if (dt.Rows.Count == 0) return string.Empty;
         StringBuilder json = new StringBuilder("[");
@@ -231,8 +243,8 @@ public class TreeNodeData
             json.Append("{");
             //生成json
             json.Append(string.Format("id:{0},name:\"{1}\",fid:\"{2}\",layer:\"{3}\",url:\"{4}\",state:\"{5}\",type:\"{6}\",nodetype:\"{7}\""
-               , i, dt.Rows[i][info.NodeName].ToString(), dt.Rows[i][info.KeyField].ToString(), info.LayerIndex.ToString(), url
-               , GetState(info, dt.Rows[i]), GetType(dt.Rows[i]), GetNodeType(info, dt.Rows[i])));
+               , i, HttpUtility.JavaScriptStringEncode(dt.Rows[i][info.NodeName].ToString()), HttpUtility.JavaScriptStringEncode(dt.Rows[i][info.KeyField].ToString()), info.LayerIndex.ToString(), HttpUtility.JavaScriptStringEncode(url)
+               , HttpUtility.JavaScriptStringEncode(GetState(info, dt.Rows[i])), GetType(dt.Rows[i]), HttpUtility.JavaScriptStringEncode(GetNodeType(info, dt.Rows[i]))));
             json.Append("}");
             if (i < dt.Rows.Count - 1) json.Append(",");
         }

@@ -116,8 +116,8 @@ public partial class TreeView_TreeView : System.Web.UI.Page
             StringBuilder strScript = new StringBuilder();
 
             strScript.AppendLine(" <script type=\"text/javascript\">");
-            strScript.AppendLine(" var name='<table border=0 cellpadding=0 cellspacing=0><tr><td style=\"vertical-align:top\"><img src=../Images/treehead.gif></td><td style=\"vertical-align:bottom;line-heignt=24px\">" + rootName + "</td></tr></table>';");
-            strScript.AppendLine(" var rootUrl = '" + strUrl + "';");
+            strScript.AppendLine(" var name='<table border=0 cellpadding=0 cellspacing=0><tr><td style=\"vertical-align:top\"><img src=../Images/treehead.gif></td><td style=\"vertical-align:bottom;line-heignt=24px\">" + HttpUtility.JavaScriptStringEncode(HttpUtility.HtmlEncode(rootName)) + "</td></tr></table>';");
+            strScript.AppendLine(" var rootUrl = '" + HttpUtility.JavaScriptStringEncode(strUrl) + "';");
             strScript.AppendLine(" var showbox = " + strIsCheckbox + ";");
             strScript.AppendLine(" </script>");
             Response.Write(strScript.ToString());

@@ -1,3 +1,6 @@
+using System.Net;
+using System.Text.RegularExpressions;
+
 namespace BackEnd.Tests;
 
 /// <summary>
@@ -16,19 +19,19 @@ public class OrgTree
             CREATE TABLE tv_dept(dept_id int, parent_id int, dept_name varchar(50), org_name varchar(50), year int);
             CREATE TABLE tv_person(person_id int, dept_id int, person_name varchar(50), status varchar(10), kind varchar(10));
             INSERT INTO tv_dept VALUES (1,NULL,'总部','集团',{Year}),(2,1,'研发部','集团',{Year}),(3,2,'测试组','集团',{Year}),
-                (4,1,'旧部门','集团',{Year - 1}),(5,NULL,'分公司','其他',{Year});
+                (4,1,'旧部门','集团',{Year - 1}),(5,NULL,'分公司','其他',{Year}),(6,NULL,'"星光"分部','O''Neil',{Year}),(7,6,'一部','O''Neil',{Year});
             INSERT INTO tv_person VALUES (10,1,'张三','1','staff'),(11,2,'李四','2','staff'),(12,3,'王五','','staff');
             """);
         string id = Db.NewTree(Code, "[org]组织树", "org.aspx?org=[org]", 1);
         Db.Sql($"""
             INSERT INTO SF_TreeLayer(STI_ID,STL_LayerIndex,STL_LayerName,STL_Select,STL_KeyField,STL_NodeName,STL_Recursive,STL_NodeType,STL_URL,STL_State) VALUES
             ({id},1,'顶层','SELECT dept_id, dept_name, 1 AS type FROM tv_dept WHERE parent_id IS NULL AND org_name=''[org]''','dept_id','dept_name',0,'','dept.aspx?id=[TreeID]&org=[org]&name=[dept_name]',NULL),
-            ({id},2,'部门','SELECT dept_id, dept_name, 1 AS type FROM tv_dept WHERE parent_id=[TreeID] AND year=[ReportYear]','dept_id','dept_name',1,'','dept.aspx?id=[TreeID]',NULL),
+            ({id},2,'部门','SELECT dept_id, dept_name, 1 AS type FROM tv_dept WHERE parent_id=[TreeID] AND year=[ReportYear] AND org_name=''[org]''','dept_id','dept_name',1,'','dept.aspx?id=[TreeID]',NULL),
             ({id},3,'人员','SELECT person_id, person_name, 0 AS type, status, kind FROM tv_person WHERE dept_id=[TreeID]','person_id','person_name',0,'kind','person.aspx?id=[TreeID]','status|on=1,off=2')
             """);
     }
 
-    public string Url(string reportYear) => $"TreeView.aspx?STI_Code={Code}&Param=org|集团&ReportYear={reportYear}";
+    public string Url(string reportYear, string org = "集团") => $"TreeView.aspx?STI_Code={Code}&Param=org|{org}&ReportYear={reportYear}";
 }
 
 public class TreeViewTests(OrgTree tree) : IClassFixture<OrgTree>
@@ -61,6 +64,19 @@ public class TreeViewTests(OrgTree tree) : IClassFixture<OrgTree>
         Assert.Equal($"[{Dept(2, "研发部", "2", "dept.aspx?id=2")},{Person(10, "张三", "on")}]", await browser.Get("Tree.aspx?id=1&layer=1"));
         Assert.Equal($"[{Dept(3, "测试组", "2", "dept.aspx?id=3")},{Person(11, "李四", "off")}]", await browser.Get("Tree.aspx?id=2&layer=2"));
         Assert.Equal($"[{Person(12, "王五", "no")}]", await browser.Get("Tree.aspx?id=3&layer=2"));
+    }
+
+    [Fact]
+    public async Task QuotesInParamValuesAndNodeNamesReachTheScriptAndNodesAsText()
+    {
+        var browser = new Browser();
+        string page = await browser.Get(tree.Url("[Year]", "O'Neil"));
+        string JsString(string name) => Regex.Unescape(Regex.Match(page, $@" var {name} ?= ?'((?:[^'\\]|\\.)*)';").Groups[1].Value);
+        Assert.Contains(">O'Neil组织树</td>", WebUtility.HtmlDecode(JsString("name")));
+        Assert.Equal("org.aspx?org=O'Neil", JsString("rootUrl"));
+
+        Assert.Equal($"[{Dept(6, "\\\"星光\\\"分部", "1", "dept.aspx?id=6&org=O\\u0027Neil&name=\\\"星光\\\"分部")}]", await browser.Get("Tree.aspx?id=-1"));
+        Assert.Equal($"[{Dept(7, "一部", "2", "dept.aspx?id=7")}]", await browser.Get("Tree.aspx?id=6&layer=1"));
     }
 
     [Fact]
