@@ -33,7 +33,7 @@ public partial class Tree_Add_Tree : System.Web.UI.Page
         dataProvider.AddParam("@STI_Code", txtCode.Text.Trim());
         dataProvider.AddParam("@STI_Title", txtTitle.Text.Trim());
         dataProvider.AddParam("@STI_Url", txtUrl.Text.Trim());
-        dataProvider.AddParam("@STI_IsCheckbox", chkShowBox.SelectedValue ?? "0");
+        dataProvider.AddParam("@STI_IsCheckbox", chkShowBox.SelectedValue == "" ? "0" : chkShowBox.SelectedValue);
         try
         {
             dataProvider.ExecSql("INSERT INTO SF_TreeInfo(STI_Code,STI_Title,STI_Url,STI_IsCheckbox) VALUES(@STI_Code,@STI_Title,@STI_Url,@STI_IsCheckbox)");

@@ -78,7 +78,7 @@ public partial class Tree_Mod_TreeInfo : System.Web.UI.Page
                 dataProvider.AddParam("@STI_Code", txtCode.Text.Trim());
                 dataProvider.AddParam("@STI_Title", txtTitle.Text.Trim());
                 dataProvider.AddParam("@STI_Url", txtUrl.Text.Trim());
-                dataProvider.AddParam("@STI_IsCheckbox", chkShowBox.SelectedValue ?? "0");
+                dataProvider.AddParam("@STI_IsCheckbox", chkShowBox.SelectedValue == "" ? "0" : chkShowBox.SelectedValue);
                 dataProvider.ExecSql("UPDATE SF_TreeInfo SET STI_Code=@STI_Code,STI_Title=@STI_Title,STI_Url=@STI_Url,STI_IsCheckbox=@STI_IsCheckbox WHERE STI_ID=@STI_ID");
                 tip = "<script>ymPrompt.alert('保存成功！',null,null,'消息提醒',null);</script>";
             }
