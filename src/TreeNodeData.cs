@@ -47,6 +47,7 @@ public class TreeNodeData
 
             //取出外部参数,替换为SQL参数
             sql = BindParam(sql);
+            sql = sql.Replace("[ReportYear]", context.Session["ReportYear"].ToString());
             //获取根节点数据
             json = GetJson(sql.Replace("[UserID]", context.Session["USER_ID"].ToString()), info);
         }

@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 namespace BackEnd.Tests;
 
 /// <summary>
-/// An organisation tree made by SQL: top departments of the org given as Param (layer 1), their departments
+/// An organisation tree made by SQL: top departments of the org given as Param in the report year (layer 1), their departments
 /// by year (layer 2, recursive) and the people in each department (layer 3, with a state).
 /// </summary>
 public class OrgTree
@@ -25,7 +25,7 @@ public class OrgTree
         string id = Db.NewTree(Code, "[org]组织树", "org.aspx?org=[org]", 1);
         Db.Sql($"""
             INSERT INTO SF_TreeLayer(STI_ID,STL_LayerIndex,STL_LayerName,STL_Select,STL_KeyField,STL_NodeName,STL_Recursive,STL_NodeType,STL_URL,STL_State) VALUES
-            ({id},1,'顶层','SELECT dept_id, dept_name, 1 AS type FROM tv_dept WHERE parent_id IS NULL AND org_name=''[org]''','dept_id','dept_name',0,'','dept.aspx?id=[TreeID]&org=[org]&name=[dept_name]',NULL),
+            ({id},1,'顶层','SELECT dept_id, dept_name, 1 AS type FROM tv_dept WHERE parent_id IS NULL AND org_name=''[org]'' AND year=[ReportYear]','dept_id','dept_name',0,'','dept.aspx?id=[TreeID]&org=[org]&name=[dept_name]',NULL),
             ({id},2,'部门','SELECT dept_id, dept_name, 1 AS type FROM tv_dept WHERE parent_id=[TreeID] AND year=[ReportYear] AND org_name=''[org]''','dept_id','dept_name',1,'','dept.aspx?id=[TreeID]',NULL),
             ({id},3,'人员','SELECT person_id, person_name, 0 AS type, status, kind FROM tv_person WHERE dept_id=[TreeID]','person_id','person_name',0,'kind','person.aspx?id=[TreeID]','status|on=1,off=2')
             """);
