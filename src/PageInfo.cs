@@ -33,7 +33,7 @@ public class LayerInfo
     private string _Recursive;
     private string _URL;
     private string _Select;
-    private string _Sate;
+    private string _State;
     private string _NodeType;
 
     public LayerInfo(DataRow dr)
@@ -86,8 +86,8 @@ public class LayerInfo
     }
     public string State
     {
-        get { return _Sate; }
-        set { _Sate = value; }
+        get { return _State; }
+        set { _State = value; }
     }
     public string NodeType
     {

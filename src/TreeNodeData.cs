@@ -251,7 +251,7 @@ public class TreeNodeData
         }
 
         json.Append("]");
-        return json.ToString().ToString();
+        return json.ToString();
     }
 
     private string GetNodeType(LayerInfo info, DataRow dr)
@@ -277,12 +277,12 @@ public class TreeNodeData
             //如果关联字段为null，则状态失效，一般指最后一层
             if (dr[str[0]].ToString().Trim().Length == 0) return "no";
 
-            string[] info1 = str[1].Split(',');
-            for (int i = 0; i < info1.Length; i++)
+            string[] states = str[1].Split(',');
+            for (int i = 0; i < states.Length; i++)
             {
-                if (info1[i].IndexOf(dr[str[0]].ToString()) != -1)
+                if (states[i].IndexOf(dr[str[0]].ToString()) != -1)
                 {
-                    return info1[i].Split('=')[0];
+                    return states[i].Split('=')[0];
                 }
             }
         } catch {

@@ -52,7 +52,7 @@ public partial class TreeView_TreeView : System.Web.UI.Page
 
             }
             //--检查年份
-            DropYear.SelectedValue = ((Request["ReportYear"] == null || Request["ReportYear"] == "[Year]") ? DateTime.Now.Year.ToString() : Request["ReportYear"].ToString());
+            DropYear.SelectedValue = ((Request["ReportYear"] == null || Request["ReportYear"] == "[Year]") ? DateTime.Now.Year.ToString() : Request["ReportYear"]);
             Session["ReportYear"] = DropYear.SelectedValue;
             if (Request["ReportYear"] == null)
             {
