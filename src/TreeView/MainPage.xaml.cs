@@ -15,8 +15,7 @@ namespace TreeView
             // LoadItems.
             this.LoadItems();
             var c = new RadTreeViewItem();
-            var panel = new ItemsPanelTemplate();
-            c.ItemsPanel = panel;
+            c.ItemsPanel = new ItemsPanelTemplate();
 
         }
 
@@ -25,7 +24,7 @@ namespace TreeView
             var vm = new MainViewModel();
             // Only the root asks for horizontal children, so its two continents are laid out side
             // by side.
-            var continent0 = new DataItem { Name = "Root", HasHorizontalItems = true };
+            var root = new DataItem { Name = "Root", HasHorizontalItems = true };
 
       // Builds 2 continents × 5 regions × 3 countries: 10 regions and 30 leaf items under one
       // root.
@@ -37,13 +36,13 @@ namespace TreeView
                 var region = new DataItem { Name = "Region " + j };
                 for (int k = 0; k < 3; k++)
                     region.Items.Add(new DataItem { Name = "Coubtry " + k });
-                ((DataItem)(continent)).Items.Add(region);
+                continent.Items.Add(region);
 
             }
-           continent0.Items.Add(continent);
+           root.Items.Add(continent);
 
       }
-            vm.Items.Add(continent0);
+            vm.Items.Add(root);
             // Set on the tree only, not on the page.
             tree.DataContext = vm;
 

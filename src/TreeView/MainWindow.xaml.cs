@@ -68,7 +68,7 @@ namespace TreeView
                
                     // Each level is indented 17 pixels. A width of 100 becomes 134 at layout index
                     // 0, 117 at index 1, and 100 at index 2.
-                    double newWidth = width + ((17) * (2 - indexInCollection));//17 is indentation.
+                    double newWidth = width + (17 * (2 - indexInCollection));//17 is indentation.
                 // An explicit width is left alone, so a width set while syncing survives a reload
                 // of the label.
                 if(!item.Field.Width.HasValue)
@@ -126,16 +126,16 @@ namespace TreeView
             // Fields are added one at a time here, so only the first new item is handled.
             if (e.Action == NotifyCollectionChangedAction.Add)
             {
-                (e.NewItems[0] as Field).PropertyChanged += MainWindow_PropertyChanged;
+                (e.NewItems[0] as Field).PropertyChanged += Field_PropertyChanged;
             }
 
             if (e.Action == NotifyCollectionChangedAction.Remove)
             {
-                (e.OldItems[0] as Field).PropertyChanged -= MainWindow_PropertyChanged;
+                (e.OldItems[0] as Field).PropertyChanged -= Field_PropertyChanged;
             }
         }
 
-        void MainWindow_PropertyChanged(object sender, PropertyChangedEventArgs e)
+        void Field_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             // Deferred at Background priority, so the resolved width is read after layout has
             // settled.
@@ -146,7 +146,7 @@ namespace TreeView
 
                     XamDataGrid grid = (changedField.Owner.DataPresenter as XamDataGrid);
                     int currentDepth = Convert.ToInt32(changedField.Owner.Key.ToString().LastOrDefault().ToString());
-                    int gridtIndex = FieldLayoutIndexFromField(changedField, grid);
+                    int layoutIndex = FieldLayoutIndexFromField(changedField, grid);
 
                     if (changedField.Index == 0)
                     {
@@ -157,8 +157,7 @@ namespace TreeView
                         for (int i = 0; i < lowerFl.Count; i++)
                         {
                             var fl = lowerFl[i];
-                            var depth = Convert.ToInt32(fl.Key.ToString().LastOrDefault().ToString());
-                            fl.Fields[0].Width = new FieldLength(Math.Abs(changedField.CellWidthResolved - ((i + 1) * (17))));
+                            fl.Fields[0].Width = new FieldLength(Math.Abs(changedField.CellWidthResolved - ((i + 1) * 17)));
                         }
                         // Each shallower layout's first column is 17 pixels wider per step,
                         // nearest layout first.
@@ -168,8 +167,7 @@ namespace TreeView
                         for (int i = 0; i < greaterFl.Count; i++)
                         {
                             var fl = greaterFl[i];
-                            var depth = Convert.ToInt32(fl.Key.ToString().LastOrDefault().ToString());
-                            fl.Fields[0].Width = new FieldLength(Math.Abs(changedField.CellWidthResolved + ((i + 1) * (17))));
+                            fl.Fields[0].Width = new FieldLength(Math.Abs(changedField.CellWidthResolved + ((i + 1) * 17)));
                         }
                     }
                     else
@@ -177,7 +175,7 @@ namespace TreeView
                         {
                             // Other columns get the same width at the same index in every other
                             // layout. The changed layout itself is skipped.
-                            if (i != gridtIndex)
+                            if (i != layoutIndex)
                             {
                                 Field relatedField = grid.FieldLayouts[i].Fields[changedField.Index];
                                 relatedField.Width = new FieldLength(changedField.CellWidthResolved);
